@@ -248,7 +248,7 @@ public class DialogueScreen : MonoBehaviour
 
         // Ghost names go on the left portrait and everyone else on the right. The other side is
         // cleared.
-        if(m_CurrentNode.m_eSpeaker == ESpeaker.AI)
+        if(m_CurrentNode.m_eSpeaker == ESpeaker.Self)
         {
             if( NameManager.GetIsGhost(m_CurrentNode.m_szName) )
             {
@@ -314,7 +314,7 @@ public class DialogueScreen : MonoBehaviour
     //////////////////////////////////////////////////////////////////////////
     public void ShowNext()
     {
-        if(m_CurrentNode.m_eSpeaker == ESpeaker.AI)
+        if(m_CurrentNode.m_eSpeaker == ESpeaker.Self)
         {
             // An AI node with no connections sets the finished flag that EventManager waits for.
             if(m_CurrentNode.GetConnectionCount() == 0)
@@ -325,7 +325,7 @@ public class DialogueScreen : MonoBehaviour
             DialogueNode pNode = m_DialogueGraph.GetConnection(m_CurrentNode, 0);
             // ShowNext steps forward only when the next node is also AI, since Player choices are
             // already on screen as buttons.
-            if(pNode != null && pNode.m_eSpeaker == ESpeaker.AI)
+            if(pNode != null && pNode.m_eSpeaker == ESpeaker.Self)
             {
                 m_CurrentNode = GetNextNPCDialogue(m_CurrentNode);
                 DisplayCurrentDialogue();
