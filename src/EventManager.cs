@@ -131,7 +131,7 @@ public class EventManager : MonoBehaviour
                     m_fEndingTimer = 0.0f;
 
                     // The scene is loaded by build index.
-                    SceneManager.LoadScene(1);
+                    SceneManager.LoadScene(2);
                 }
             }
         }
