@@ -19,10 +19,12 @@ public class ChoicePanel : MonoBehaviour
 
     public void ShowChoice(List<string> houseList)
     {
-        // Slots past the list's count are deactivated. Only the first three entries are used.
+        // Slots past the list's count are deactivated and the others shown again. Only the first
+        // three entries are used.
         if (houseList.Count > 0)
         { 
             m_House1.sprite = CharacterManager.m_Instance.GetSprite(houseList[0]);
+            m_House1.gameObject.SetActive(true);
         }
         else
         {
@@ -32,6 +34,7 @@ public class ChoicePanel : MonoBehaviour
         if (houseList.Count > 1)
         { 
             m_House2.sprite = CharacterManager.m_Instance.GetSprite(houseList[1]);
+            m_House2.gameObject.SetActive(true);
         }
         else
         {
@@ -41,6 +44,7 @@ public class ChoicePanel : MonoBehaviour
         if (houseList.Count > 2)
         { 
             m_House3.sprite = CharacterManager.m_Instance.GetSprite(houseList[2]);
+            m_House3.gameObject.SetActive(true);
         }
         else
         {

@@ -16,7 +16,7 @@ public class SidePanel : MonoBehaviour
 
     /// <summary>
     /// Calls are ignored while the panel is visible. Up to three houses are shown and extra entries
-    /// are ignored. Slots hidden here are never shown again by this method.
+    /// are ignored. A slot hidden here shows again when a later list reaches it.
     /// </summary>
     public void ShowChoice(List<string> houseList)
     {
@@ -28,6 +28,7 @@ public class SidePanel : MonoBehaviour
         if (houseList.Count > 0)
         {
             m_House1.sprite = CharacterManager.m_Instance.GetHouseIcon(houseList[0]);
+            m_House1.gameObject.SetActive(true);
         }
         else
         {
@@ -38,6 +39,7 @@ public class SidePanel : MonoBehaviour
         if (houseList.Count > 1)
         {
             m_House2.sprite = CharacterManager.m_Instance.GetHouseIcon(houseList[1]);
+            m_House2.gameObject.SetActive(true);
         }
         else
         {
@@ -48,6 +50,7 @@ public class SidePanel : MonoBehaviour
         if (houseList.Count > 2)
         {
             m_House3.sprite = CharacterManager.m_Instance.GetHouseIcon(houseList[2]);
+            m_House3.gameObject.SetActive(true);
         }
         else
         {

@@ -103,7 +103,7 @@ public class RuleTests
     }
 
     [Fact]
-    public void PanelsHideSlotsPastTheListAndTheSidePanelIgnoresCallsWhileShown()
+    public void PanelsHideSlotsPastTheListShowThemAgainAndTheSidePanelIgnoresCallsWhileShown()
     {
         Game.LoadShow();
         SidePanel sidePanel = EventManager.m_Instance.m_SidePanel;
@@ -116,11 +116,16 @@ public class RuleTests
         sidePanel.ShowChoice(new List<string> { "Jane" });
         Assert.Equal("Jane icon", sidePanel.m_House1.sprite.name);
         Assert.False(sidePanel.m_House2.gameObject.activeSelf);
+        sidePanel.gameObject.SetActive(false);
+        sidePanel.ShowChoice(new List<string> { "Mo", "Vicky" });
+        Assert.True(sidePanel.m_House2.gameObject.activeSelf);
 
         ChoicePanel choicePanel = EventManager.m_Instance.m_ChoicePanel;
         choicePanel.ShowChoice(new List<string> { "Mo", "Vicky" });
         Assert.True(choicePanel.m_House2.gameObject.activeSelf);
         Assert.False(choicePanel.m_House3.gameObject.activeSelf);
+        choicePanel.ShowChoice(new List<string> { "Mo", "Vicky", "Clark" });
+        Assert.True(choicePanel.m_House3.gameObject.activeSelf);
     }
 
     [Fact]
