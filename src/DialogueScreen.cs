@@ -197,9 +197,18 @@ public class DialogueScreen : MonoBehaviour
     //////////////////////////////////////////////////////////////////////////
     void ResponseClicked( int nResponseIndex )
     {
-        // The clicked index is used as a connection index of the current node. Landing on a node
-        // with no connections closes the screen.
-        m_CurrentNode = m_DialogueGraph.GetConnection(m_CurrentNode, nResponseIndex);
+        // The clicked index counts only the Player connections of the current node, as the buttons
+        // do. Landing on a node with no connections closes the screen.
+        int nReplyIndex = 0;
+        for(int iConnectionIndex = 0; iConnectionIndex < m_CurrentNode.GetConnectionCount(); iConnectionIndex++)
+        {
+            DialogueNode pNode = m_DialogueGraph.GetConnection(m_CurrentNode, iConnectionIndex);
+            if(pNode.m_eSpeaker == ESpeaker.Player && nReplyIndex++ == nResponseIndex)
+            {
+                m_CurrentNode = pNode;
+                break;
+            }
+        }
         if(m_CurrentNode.GetConnectionCount() == 0)
         {
             gameObject.SetActive(false);

@@ -91,6 +91,18 @@ public class JobTests
         Game.Press("Next");
         Assert.False(EventManager.m_Instance.m_DialogueScreen.gameObject.activeSelf);
         Assert.True(EventManager.m_Instance.m_SidePanel.gameObject.activeSelf);
+
+        // A line ordered before the replies takes no button, and the first reply still leads on.
+        DialogueActor actor = new DialogueActor();
+        actor.AddText("Mo", "Ask away.");
+        actor.AddText("Mo", "Because.", actor.AddQuestion("Why?"));
+        DialogueGraph graph = actor.GetDialogueGraph();
+        DialogueNode aside = new DialogueNode();
+        aside.m_eSpeaker = ESpeaker.Self;
+        graph.InsertConnection(graph.GetConnection(graph.GetRoot(), 0), aside, 0, false);
+        EventManager.m_Instance.m_DialogueScreen.StartDialogue(actor);
+        Game.Press("1. Why?");
+        Assert.Contains("Because.", Player.Render());
     }
 
     [Fact]
