@@ -147,15 +147,19 @@ public class DialogueGraph
     }
 
     /// <summary>
-    /// Drops the child from m_Nodes and clears its parent whether or not the connection is a link.
+    /// Drops the child from m_Nodes and clears its parent whether or not the connection is a link,
+    /// when this parent owns it. A target that another parent owns stays in the graph.
     /// </summary>
     public void RemoveLink(DialogueNode parent, DialogueNode child)
     {
         if (parent.m_Connections.Contains(child.m_uID))
         {
             parent.RemoveConnection(child.m_uID);
-            m_Nodes.Remove(child.m_uID);
-            child.m_uParentID = GUID.Invalid();
+            if (child.m_uParentID == parent.m_uID)
+            {
+                m_Nodes.Remove(child.m_uID);
+                child.m_uParentID = GUID.Invalid();
+            }
         }
     }
 

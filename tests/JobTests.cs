@@ -189,6 +189,8 @@ public class JobTests
         Assert.Same(other, manager.GetDialogueNode(uID, other.m_uID));
         manager.AddConnection(uID, reply, other, true);
         manager.RemoveLink(uID, reply, other);
+        Assert.Same(other, manager.GetConnection(uID, root, 1));
+        manager.RemoveLink(uID, root, other);
         Assert.Null(manager.GetDialogueNode(uID, other.m_uID));
         Assert.Equal(GUID.Invalid(), other.GetParent());
 
