@@ -23,7 +23,7 @@ public class ScoreDisplay : MonoBehaviour
 
     Vector2         m_StartPos;
     Vector2         m_EndPos;
-    bool            m_bIntroPlayed;
+    bool            m_bSceneLoaded;
     private void Awake()
     {
         RectTransform rect = m_ScoreText.GetComponent<RectTransform>();
@@ -84,9 +84,9 @@ public class ScoreDisplay : MonoBehaviour
 
                     // FlyOff keeps updating until the scene swaps, so the flag stops LoadScene
                     // from being called again.
-                    if (m_fLerpTimer >= 1.0f && !m_bIntroPlayed)
+                    if (m_fLerpTimer >= 1.0f && !m_bSceneLoaded)
                     {
-                        m_bIntroPlayed = true;
+                        m_bSceneLoaded = true;
                         SceneManager.LoadScene(0);
                     }
                     break;

@@ -74,7 +74,7 @@ public class SoundManager : MonoBehaviour
         m_Instance.PlaySoundInternal(szName);
     }
 
-    public void PlayPlayNoInterruptInternal(string szName) {
+    public void PlayNoInterruptInternal(string szName) {
         // Plays alongside whatever is running and is never added to the tracked list, so a later
         // voice line leaves it playing.
         if (m_SoundList.ContainsKey(szName) && !m_SoundList[szName].isPlaying) {
@@ -83,7 +83,7 @@ public class SoundManager : MonoBehaviour
     }
 
     public static void PlayNoInterrupt(string szName) {
-        m_Instance.PlayPlayNoInterruptInternal(szName);
+        m_Instance.PlayNoInterruptInternal(szName);
     }
 
     public static void PlayMusic() {
