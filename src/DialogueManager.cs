@@ -56,10 +56,9 @@ public class DialogueManager : MonoBehaviour
     {
         if (m_DialogueDictionary.Contains(uDialogueID))
         {
-            // The object cast picks the key indexer. The int indexer takes a position, as
+            // A ulong key picks the key indexer. The int indexer takes a position, as
             // GetDialogueIDByName uses it.
-            DialogueGraph result = (DialogueGraph)(m_DialogueDictionary[(object)uDialogueID]);
-            return result;
+            return (DialogueGraph)m_DialogueDictionary[uDialogueID];
         }
         
         return null;

@@ -89,8 +89,7 @@ public class DialogueScreen : MonoBehaviour
     //////////////////////////////////////////////////////////////////////////
     public string ParseText( string szRawText )
     {
-        string szProcText = ParseActions( szRawText );
-        return szProcText;
+        return ParseActions( szRawText );
     }
 
     //////////////////////////////////////////////////////////////////////////
@@ -223,8 +222,7 @@ public class DialogueScreen : MonoBehaviour
     //////////////////////////////////////////////////////////////////////////
     DialogueNode GetNextNPCDialogue(DialogueNode parent)
     {
-        DialogueNode pNode = m_DialogueGraph.GetConnection(parent, 0);
-        return pNode;
+        return m_DialogueGraph.GetConnection(parent, 0);
     }
 
     //////////////////////////////////////////////////////////////////////////

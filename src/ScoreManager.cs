@@ -76,8 +76,7 @@ public class ScoreManager : MonoBehaviour
 
     public static int GetMatchScore(string szGhost, string szHouse)
     {
-        int nPoints = m_Instance.GetMatchScoreInternal(szGhost, szHouse);
-        return nPoints;
+        return m_Instance.GetMatchScoreInternal(szGhost, szHouse);
     }
 
     public static Text GetScoreText()
