@@ -4,8 +4,8 @@ using System.Collections.Generic;
 using UI = UnityEngine.UI;
 
 /// <summary>
-/// Shows one DialogueActor's graph. AI nodes print text with a portrait, and Player nodes reachable
-/// from the current node become numbered reply buttons.
+/// Shows one DialogueActor's graph. Self nodes print text with a portrait, and Player nodes
+/// reachable from the current node become numbered reply buttons.
 /// </summary>
 public class DialogueScreen : MonoBehaviour
 {
@@ -304,7 +304,7 @@ public class DialogueScreen : MonoBehaviour
         else
         {
             // A Player node with connections counts as one question asked and jumps to its first
-            // connection. This recurses until it reaches an AI node or a dead end.
+            // connection. This recurses until it reaches a Self node or a dead end.
             if(m_CurrentNode.GetConnectionCount() > 0)
             {
                 ScoreManager.QuestionAsked();
@@ -323,14 +323,14 @@ public class DialogueScreen : MonoBehaviour
     {
         if(m_CurrentNode.m_eSpeaker == ESpeaker.Self)
         {
-            // An AI node with no connections sets the finished flag that EventManager waits for.
+            // A Self node with no connections sets the finished flag that EventManager waits for.
             if(m_CurrentNode.GetConnectionCount() == 0)
             {
                 m_bFinished = true;
             }
 
             DialogueNode pNode = m_DialogueGraph.GetConnection(m_CurrentNode, 0);
-            // ShowNext steps forward only when the next node is also AI, since Player choices are
+            // ShowNext steps forward only when the next node is also Self, since Player choices are
             // already on screen as buttons.
             if(pNode != null && pNode.m_eSpeaker == ESpeaker.Self)
             {
