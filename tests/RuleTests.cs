@@ -5,7 +5,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// The rules the jobs rest on, each through the show's own components.
+/// The rules the features rest on, each through the show's own components.
 /// </summary>
 public class RuleTests
 {

@@ -3,9 +3,9 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// One test a job, played through the example's scenes.
+/// One test a feature, played through the example's scenes.
 /// </summary>
-public class JobTests
+public class FeatureTests
 {
     [Fact]
     public void MainMenuPlayStartsTheShowAndQuitEndsTheProgram()
