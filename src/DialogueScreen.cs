@@ -27,7 +27,7 @@ public class DialogueScreen : MonoBehaviour
     /// </summary>
     private char[] m_cActionDelim = {'*'};
 
-    private DialogueActor   m_sDialogueActor = null;
+    private DialogueActor   m_DialogueActor = null;
     private DialogueGraph   m_DialogueGraph = null;
     private DialogueNode    m_CurrentNode = null;
 
@@ -235,8 +235,8 @@ public class DialogueScreen : MonoBehaviour
         }
 
         m_bFinished         = false;
-        m_sDialogueActor    = actor;
-        m_DialogueGraph     = m_sDialogueActor.GetDialogueGraph();
+        m_DialogueActor     = actor;
+        m_DialogueGraph     = m_DialogueActor.GetDialogueGraph();
         // Dialogue starts at the root's first connection, so the root itself is never displayed.
         m_CurrentNode       = GetNextNPCDialogue( m_DialogueGraph.GetRoot() );
 
